@@ -45,7 +45,7 @@ public static class Example
 		Box(level, "Nameless", new Vector3(-7, 1, 17), new Vector3(2, 2, 2), true).AddComponent<SectorTrigger>();
 		Box(level, "Conveyor", new Vector3(-10, 0.5f, 18), new Vector3(2, 1, 2), true).AddComponent<ConveyorTile>();
 		GameObject side = Add(level, "Side", Vector3.zero);
-		side.AddComponent<Renderer>().sharedMaterial = new Material { name = "side", mainTexture = new Texture { name = "side" } };
+		side.AddComponent<Renderer>().sharedMaterial = new Material { name = "side", mainTexture = new Texture { name = "side", wrapMode = TextureWrapMode.Clamp } };
 		side.AddComponent<SideTextureRotationTest>();
 		side.transform.eulerAngles = new Vector3(0, 90, 0);
 		GameObject sheet = Add(level, "Sheet", Vector3.zero);

@@ -62,10 +62,10 @@ namespace UnityEngine
 		{
 			direction = direction.normalized;
 			var hits = new List<RaycastHit>();
-			foreach (Collider box in Host.objects.SelectMany(o => o.components).OfType<Collider>())
+			Vector3 grow = new Vector3(radius, radius, radius);
+			foreach (Collider box in Host.All<Collider>())
 			{
-				Vector3 grow = new Vector3(radius, radius, radius);
-				Vector3 lo = box.min - grow, hi = box.max + grow;
+				Vector3 min = box.min, max = box.max, lo = min - grow, hi = max + grow;
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 				int side = -1;
 				bool miss = false;
@@ -89,7 +89,7 @@ namespace UnityEngine
 				Set(ref normal, side, -Math.Sign(Get(direction, side)));
 				Vector3 point = centre;
 				for (int axis = 0; axis < 3; axis++)
-					Set(ref point, axis, Math.Clamp(Get(centre, axis), Get(box.min, axis), Get(box.max, axis)));
+					Set(ref point, axis, Math.Clamp(Get(centre, axis), Get(min, axis), Get(max, axis)));
 				hits.Add(new RaycastHit { collider = box, point = point, normal = normal, distance = enter });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();

@@ -114,7 +114,7 @@ namespace UnityEngine
 				Send(b, "OnGUI", null);
 		}
 
-		static IEnumerable<T> All<T>() { return objects.SelectMany(o => o.components).OfType<T>(); }
+		internal static IEnumerable<T> All<T>() { return objects.SelectMany(o => o.components).OfType<T>(); }
 		static IEnumerable<MonoBehaviour> Behaviours() { return All<MonoBehaviour>(); }
 
 		internal static void SendToAll(string message)

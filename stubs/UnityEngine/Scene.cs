@@ -133,8 +133,9 @@ namespace UnityEngine
 		static void Triggers()
 		{
 			var now = new HashSet<(Collider, Collider)>();
+			List<CharacterController> controllers = All<CharacterController>().ToList();
 			foreach (Collider trigger in All<Collider>().Where(c => c.isTrigger).ToList())
-				foreach (CharacterController controller in All<CharacterController>().ToList())
+				foreach (CharacterController controller in controllers)
 				{
 					if (!trigger.Overlaps(controller))
 						continue;

@@ -81,7 +81,8 @@ public static class Example
 
 	/// <summary>
 	/// Plays one typed line: "N*" at its start makes it N frames. Items, separated by commas: a button
-	/// held, "Axis=value", "touch X Y DX DY Phase", and, on the first frame only, "click Text" and
+	/// held, "Axis=value", "touch X Y DX DY Phase [finger]" (the finger's id, by default its place among
+	/// the touches), and, on the first frame only, "click Text" and
 	/// "set Object.Component.field value" (an inspector edit made before the frame).
 	/// </summary>
 	public static void Play(Dictionary<string, GameObject> level, string line)
@@ -98,7 +99,7 @@ public static class Example
 		{
 			string[] words = item.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words[0] == "touch")
-				touches.Add(new Touch { position = new Vector2(F(words[1]), F(words[2])), deltaPosition = new Vector2(F(words[3]), F(words[4])), phase = Enum.Parse<TouchPhase>(words[5]) });
+				touches.Add(new Touch { position = new Vector2(F(words[1]), F(words[2])), deltaPosition = new Vector2(F(words[3]), F(words[4])), phase = Enum.Parse<TouchPhase>(words[5]), fingerId = words.Length > 6 ? int.Parse(words[6]) : touches.Count });
 			else if (words[0] == "click")
 				clicks.Add(string.Join(" ", words.Skip(1)));
 			else if (words[0] == "set")

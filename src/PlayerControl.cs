@@ -255,12 +255,12 @@ public class PlayerControl : MonoBehaviour
                 if (analogTouch == -1)
                 {
                     // A touch on the left half of the screen becomes the analog stick and one on
-                    // the right half the camera touch; the stored value is a touch index, not a
-                    // finger id.
+                    // the right half the camera touch; the stored value is the finger id, which
+                    // stays with the finger when other touches end.
                     if (touch.position.x <= Screen.width / 2)
                     {
                         debugtext += " | NEW ANALOG | ";
-                        analogTouch = i;
+                        analogTouch = touch.fingerId;
                         analogOrigin = new Vector2(0f, 0f);
                     }
                 }
@@ -269,11 +269,11 @@ public class PlayerControl : MonoBehaviour
                     if (touch.position.x > Screen.width / 2)
                     {
                         debugtext += " | NEW CAM | ";
-                        camTouch = i;
+                        camTouch = touch.fingerId;
                         camOrigin = touch.position;
                     }
                 }
-                if (i == analogTouch)
+                if (touch.fingerId == analogTouch)
                 {
                     // Drags under 16 pixels per frame keep the last direction, so a resting thumb
                     // still holds the stick.
@@ -294,7 +294,9 @@ public class PlayerControl : MonoBehaviour
                     float aangle = Mathf.Atan2(analogOrigin.normalized.y * -1, analogOrigin.normalized.x * -1);
                     aangle += (float)Mathf.PI;
                     debugtext += " | ADIST: " + analogOrigin.magnitude + " | AANGLE: " + aangle + " | AX: " + analogOrigin.x + " | AY: " + analogOrigin.y;
-                    if (aangle >= 2f * Mathf.PI - (increment * 3f) && aangle < 2f * Mathf.PI || aangle >= 0 && aangle < increment * 3)
+                    LEFT = RIGHT = UP = DOWN = false; // the stick's sector alone sets them
+                    // A stick not dragged yet has no angle, so it points nowhere.
+                    if (analogOrigin.magnitude > 0 && (aangle >= 2f * Mathf.PI - (increment * 3f) && aangle < 2f * Mathf.PI || aangle >= 0 && aangle < increment * 3))
                     {
                         RIGHT = true; // D pad right = over right trigger
                     }
@@ -313,7 +315,7 @@ public class PlayerControl : MonoBehaviour
                 }
 
 
-                if (camTouch == i && touch.phase == TouchPhase.Ended)
+                if (camTouch == touch.fingerId && touch.phase == TouchPhase.Ended)
                 {
                     camTouch = -1;
                 }

@@ -63,8 +63,14 @@ public class JobTests : LevelTest
 		Play("Chat", "10* touch 100 300 30 0 Moved");
 		Near(byAxis, player.position);
 		Assert.Contains("GOT TOUCH", GUI.drawn[0]);
-		Play("Chat", "10* touch 130 300 0 0 Ended");
+		Play("Chat", "10* touch 130 300 0 0 Ended", "10* touch 100 300 0 0 Began");
 		Near(new Vector3(-10, 1, 14), player.position);
+
+		// The thumb turns right, up, then left while a camera finger before it lifts.
+		Play("Chat", "2* Horizontal=1", "Vertical=1", "3* Horizontal=-1");
+		byAxis = player.position;
+		Play("Chat", "2* touch 600 300 0 0 Began 0, touch 100 300 30 0 Moved 1", "touch 600 300 0 0 Ended 0, touch 100 300 0 30 Moved 1", "3* touch 100 300 -30 0 Moved 1");
+		Near(byAxis, player.position);
 	}
 
 	[Fact]

@@ -10,6 +10,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
+		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;

@@ -101,6 +101,8 @@ public class PlayerControl : MonoBehaviour
 	            transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.LookRotation (targetDir), 0.5f);
                 transform.position += (direction * Time.deltaTime * speed); //move character
                 updateHeight();
+			} else { // no way on: the player stands
+				direction = Vector3.zero;
 			}
             // Passing false keeps the camera following the player without advancing its rotation
             // damping a second time this frame.

@@ -65,9 +65,10 @@ public class TextureAnimator : MonoBehaviour {
                 }
                 else
                 {
-                    // This editor-only call will not build outside the editor unless it is
-                    // compiled conditionally.
+                    // The asset database is editor-only, so a player build leaves this entry empty.
+#if UNITY_EDITOR
                     textureList[lastNum] = (Material)UnityEditor.AssetDatabase.LoadAssetAtPath("Assets/_Materials/tile_Lab_big.mat", typeof(Material));
+#endif
                 }
                 enable_animation[lastNum] = true;
                 fps[lastNum] = 10;

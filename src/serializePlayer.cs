@@ -27,6 +27,6 @@ public class SerializePlayer : NetworkBehaviour
         Vector3 playerNameScreenPos = Camera.main.WorldToScreenPoint(new Vector3(transform.position.x, transform.position.y + 1.48f, transform.position.z));
         // Screen y is flipped because GUI coordinates start at the top; the name is drawn 1.48
         // above the player's position.
-        GUI.Label(new Rect(playerNameScreenPos.x - 20, Camera.main.pixelHeight - playerNameScreenPos.y - 20, playerNameScreenPos.x + 60, Camera.main.pixelHeight - playerNameScreenPos.y), pName);
+        GUI.Label(new Rect(playerNameScreenPos.x - 20, Camera.main.pixelHeight - playerNameScreenPos.y - 20, 80, 20), pName);
     }
 }

@@ -203,7 +203,7 @@ public class JobTests : LevelTest
 		foreach (GameObject copy in new[] { level["Player"], remote })
 		{
 			Vector3 p = Camera.main.WorldToScreenPoint(copy.transform.position + new Vector3(0, 1.48f, 0));
-			Shows("label " + new Rect(p.x - 20, 600 - p.y - 20, p.x + 60, 600 - p.y) + " " + copy.GetComponent<SerializePlayer>().pName);
+			Shows("label " + new Rect(p.x - 20, 600 - p.y - 20, 80, 20) + " " + copy.GetComponent<SerializePlayer>().pName);
 		}
 	}
 }

@@ -145,7 +145,7 @@ public class CameraClass : MonoBehaviour {
 	/// 3π/4.
 	/// </summary>
 	public float getDirection(int steps){
-        return Mathf.Repeat(angle + (deg45 * (float)steps), twoPi);
+        return Mathf.Repeat(angle + (deg45 * steps), twoPi);
 	}
 	public float getAngle(){
 		return angle;

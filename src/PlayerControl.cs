@@ -294,7 +294,7 @@ public class PlayerControl : MonoBehaviour
                     // directions overlap to allow diagonals.
                     float increment = 360f / 16f * Mathf.Deg2Rad;
                     float aangle = Mathf.Atan2(analogOrigin.normalized.y * -1, analogOrigin.normalized.x * -1);
-                    aangle += (float)Mathf.PI;
+                    aangle += Mathf.PI;
                     debugtext += " | ADIST: " + analogOrigin.magnitude + " | AANGLE: " + aangle + " | AX: " + analogOrigin.x + " | AY: " + analogOrigin.y;
                     LEFT = RIGHT = UP = DOWN = false; // the stick's sector alone sets them
                     // A stick not dragged yet has no angle, so it points nowhere.

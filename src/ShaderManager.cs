@@ -15,7 +15,6 @@ public class ShaderManager : MonoBehaviour {
 	}
 
 	void ToggleShaders(){
-		int num = (shaderInEditor ? 1 : 0);
-		Shader.SetGlobalInt("_ApplyShader", num);
+		Shader.SetGlobalInt("_ApplyShader", shaderInEditor ? 1 : 0);
 	}
 }

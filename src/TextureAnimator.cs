@@ -91,7 +91,7 @@ public class TextureAnimator : MonoBehaviour {
 
                 var uIndex = index % columns[i];
                 // Integer division; for example index 5 with 4 columns gives row 1, column 1.
-                var vIndex = (int)Mathf.Floor(index / columns[i]);
+                var vIndex = index / columns[i];
 
                 // Rows count from the top because the V origin is at the bottom; with 2 rows row 0
                 // sits at offset 0.5.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CameraClass : MonoBehaviour {
 	
-	private const float deg = 0.0174532925f; // 1 Degree in Radians
+	private const float deg = Mathf.Deg2Rad; // 1 Degree in Radians
 	public Transform target;
 	private float zoomTarget = DEFAULT_ZOOM;
 	private float zoomVel;

@@ -10,7 +10,7 @@ public class JobTests : LevelTest
 	const float Step = 7f / 60f * 0.70710677f;
 
 	[Fact]
-	public void J1_CameraTurnsResetsAndZooms()
+	public void CameraTurnsResetsAndZooms()
 	{
 		Play("Camera Left", "90*");
 		Assert.Equal(Mathf.PI / 2, orbit.getAngle(), 4);
@@ -26,7 +26,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J2_WalksRelativeToTheCameraRunsWalksAndGoesHome()
+	public void WalksRelativeToTheCameraRunsWalksAndGoesHome()
 	{
 		Play("2*", "10* Vertical=1");
 		Near(new Vector3(-10 - 10 * Step, 1, 14 - 10 * Step), player.position);
@@ -39,7 +39,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J3_EdgesSlideStepsClimbAndBlocksStop()
+	public void EdgesSlideStepsClimbAndBlocksStop()
 	{
 		Play("2*");
 		player.position = new Vector3(-10, 1, 9);
@@ -56,7 +56,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J4_TouchStickMovesLikeTheAxesUntilLifted()
+	public void TouchStickMovesLikeTheAxesUntilLifted()
 	{
 		Play("2*", "10* Horizontal=1");
 		Vector3 byAxis = player.position;
@@ -74,7 +74,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J5_NamedSectorsBecomeCurrentOnceAndNamelessOnesNever()
+	public void NamedSectorsBecomeCurrentOnceAndNamelessOnesNever()
 	{
 		Assert.Equal("", Printed("2*", "40* Vertical=-1"));
 		Assert.Equal("", level["Player"].GetComponent<PlayerControl>().curSector);
@@ -83,7 +83,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J6_ConveyorPushesAgainstItsForwardAxis()
+	public void ConveyorPushesAgainstItsForwardAxis()
 	{
 		Play("2*");
 		player.position = new Vector3(-10, 1, 18);
@@ -92,7 +92,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J7_PlayerGlobalFollowsThePlayerAndItsSettledHeight()
+	public void PlayerGlobalFollowsThePlayerAndItsSettledHeight()
 	{
 		Play("30* Horizontal=-1");
 		Assert.True(Shader.GetGlobalVector("_Player").y < 0.19f);
@@ -101,7 +101,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J8_ApplyShaderIsOnInPlayAndOffWhenSetAfterStart()
+	public void ApplyShaderIsOnInPlayAndOffWhenSetAfterStart()
 	{
 		Play("");
 		Assert.Equal(1, Shader.GetGlobalInt("_ApplyShader"));
@@ -110,7 +110,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J9_SideTextureWrapsAndFollowsTheYaw()
+	public void SideTextureWrapsAndFollowsTheYaw()
 	{
 		Play("");
 		Material side = level["Side"].GetComponent<Renderer>().material;
@@ -119,7 +119,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J10_SpriteSheetStepsThroughItsCellsAndTheListGrowsAndShrinks()
+	public void SpriteSheetStepsThroughItsCellsAndTheListGrowsAndShrinks()
 	{
 		Material sheet = level["Sheet"].GetComponent<Renderer>().sharedMaterial;
 		string cells = "";
@@ -147,7 +147,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J11_NetworkMenuHostsConnectsAndComesBack()
+	public void NetworkMenuHostsConnectsAndComesBack()
 	{
 		int port = FreePort();
 		Play("set NetMenu.NetMenu.portNumber " + port, "click Connect", "");
@@ -185,7 +185,7 @@ public class JobTests : LevelTest
 	}
 
 	[Fact]
-	public void J12_LocalPlayerTakesControlAndEveryCopyShowsItsName()
+	public void LocalPlayerTakesControlAndEveryCopyShowsItsName()
 	{
 		var remote = new GameObject("Remote");
 		remote.transform.position = new Vector3(-6, 1, 10);

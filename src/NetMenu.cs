@@ -25,7 +25,7 @@ public class NetMenu : MonoBehaviour {
 		
 		if(!connected) {
 			if(GUILayout.Button ("Connect")) {
-				// Only one of Connect or Host is offered, and only while not connected; the
+				// Connect and Host are offered only while not connected; the
 				// connection callbacks set the flag.
 				Network.Connect(connectionIP, portNumber);
 			}

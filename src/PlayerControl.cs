@@ -289,7 +289,6 @@ public class PlayerControl : MonoBehaviour
                         debugtext += " | TERMINATED ANALOG | ";
                     }
                     debugtext += " | MODIFYING ANALOG | ";
-                    int section = 0;
                     // Sixteen sectors of 22.5°; each direction spans six of them, so adjacent
                     // directions overlap to allow diagonals.
                     float increment = 360f / 16f * Mathf.Deg2Rad;
